@@ -36,7 +36,7 @@ namespace SolvaVo.App.FreeSMS
 
         public void ShowAboutDialog()
         {
-            Process.Start("http://joyzen.co.kr");
+            Process.Start(new ProcessStartInfo("http://joyzen.co.kr") { UseShellExecute = true });
         }
 
         public void ShowSettingsDialog()

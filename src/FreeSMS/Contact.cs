@@ -1,0 +1,6 @@
+namespace SolvaVo.App.FreeSMS
+{
+    class Contact
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SolvaVo.App.FreeSMS
+{
+    class LoginException : Exception
+    {
+        public LoginException() : base("Wrong ID or password")
+        {
+        }
+    }
+}
