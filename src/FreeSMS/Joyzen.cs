@@ -160,6 +160,7 @@ namespace SolvaVo.App.FreeSMS
 
             StringPost p;
 
+            foreach (string Recipient in package.Recipients)
             foreach (string Page in package.Pages)
             {
                 TheWebAgent.GoToNext("http://www.joyzen.co.kr/community/message/pop_message.html");
@@ -170,7 +171,7 @@ namespace SolvaVo.App.FreeSMS
                 p.AddItem("sendType", 1);
                 p.AddItem("to_message", Page);
                 p.AddItem("msglen", TheKoreanEncoding.GetByteCount(Page));
-                p.AddItem("group_name1", package.Recipients[0]);
+                p.AddItem("group_name1", Recipient);
                 p.AddItem("phone", package.MyNumber);
 
                 TheWebAgent.ThePostHandler = p;

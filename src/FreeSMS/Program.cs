@@ -22,7 +22,7 @@ namespace SolvaVo.App.FreeSMS
             }
             if (args.Length != 2 && args.Length != 5)
             {
-                Console.WriteLine("usage: FreeSMS [-proxy URL] ID PASSWORD [MYNUMBER RECIPIENT MESSAGE] | about");
+                Console.WriteLine("usage: FreeSMS [-proxy URL] ID PASSWORD [MYNUMBER RECIPIENT,... MESSAGE] | about");
                 return 1;
             }
             try
@@ -30,7 +30,7 @@ namespace SolvaVo.App.FreeSMS
                 Provider.Login(args[0], args[1]);
                 if (args.Length == 5)
                 {
-                    SMS Package = new SMS(args[2], new string[] { args[3] }, args[4], Provider.BytesPerPage);
+                    SMS Package = new SMS(args[2], args[3].Split(','), args[4], Provider.BytesPerPage);
                     Provider.Send(Package);
                     Console.WriteLine(Package.Pages.Length + " pages sent");
                 }
