@@ -98,7 +98,6 @@ namespace SolvaVo.App.FreeSMS
 
             TheWebAgent.GoToNext("http://www.joyzen.co.kr/mypage/mem_modify.html");
             Result = TheWebAgent.SendRequestAndReadAllHtml();
-            BeginIdx = 0; EndIdx = 0;
             BeginIdx = Result.IndexOf("<td width=\"241\" style='padding-left:16'> ");
             if (BeginIdx < 0) throw new UnexpectedServerResponseException("http://www.joyzen.co.kr/mypage/mem_modify.html");
             BeginIdx += "<td width=\"241\" style='padding-left:16'> ".Length;
